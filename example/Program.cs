@@ -73,12 +73,13 @@ void Report () {
 // A button calls a public method of a script in the open scene.
 void Press (string name) {
 	const BindingFlags button = BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly;
-	var script = UnityEngine.Object.FindObjectsOfType<MonoBehaviour> ().FirstOrDefault (s => s.GetType ().GetMethod (name, button, Type.EmptyTypes) != null);
-	if (script == null) {
+	var (script, method) = UnityEngine.Object.FindObjectsOfType<MonoBehaviour> ()
+		.Select (s => (s, s.GetType ().GetMethod (name, button, Type.EmptyTypes))).FirstOrDefault (found => found.Item2 != null);
+	if (method == null) {
 		Console.WriteLine ("  no button calls " + name + " in this scene");
 		return;
 	}
-	script.GetType ().GetMethod (name, button, Type.EmptyTypes).Invoke (script, BindingFlags.DoNotWrapExceptions, null, null, null);
+	method.Invoke (script, BindingFlags.DoNotWrapExceptions, null, null, null);
 	Host.Run (2);
 }
 
