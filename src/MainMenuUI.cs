@@ -236,6 +236,9 @@ public class MainMenuUI : MonoBehaviour {
 		GoogleMobileAdsManager.Instance.HideBanner ();
 		GoogleMobileAdsManager.Instance.ShowBanner ();
 		PlayerPrefs.SetInt ("T", 1);
+		TruckDots[currentTruck].SetActive (false);
+		currentTruck = 1;
+		TruckDots[currentTruck].SetActive (true);
 		truck01.SetActive (true);
 		MainMenuPanel.SetActive (false);
 		GaragePanel.SetActive (true);

@@ -73,6 +73,12 @@ public class GameTests {
 		Assert.False (Menu.MainMenuPanel.activeSelf || Ads.LargeBannerview.shown);
 		Assert.Equal (Menu.camTruck01.transform.position, Menu.maincam.transform.position);
 		Assert.Equal (Menu.camTruck01.transform.rotation, Menu.maincam.transform.rotation);
+		Menu.NextTruck ();
+		Menu.SelectionBack ();
+		Menu.onPlay ();
+		Assert.True (Menu.TruckDots[1].activeSelf);
+		Menu.NextTruck ();
+		Assert.True (Menu.TruckDots[2].activeSelf && Menu.truck02.activeSelf);
 	}
 
 	[Theory]
