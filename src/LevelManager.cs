@@ -87,7 +87,6 @@ public class LevelManager : MonoBehaviour
         // matching level branch.
         if (PlayerPrefs.GetInt("T") == 1)
         {
-            player = player;
             player.SetActive(true);
         }
         else if (PlayerPrefs.GetInt("T") == 2)
