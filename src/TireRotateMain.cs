@@ -3,9 +3,6 @@ using UnityEngine;
 public class TireRotateMain : MonoBehaviour {
 
 	float time = 0;
-	public TireRotateMain(){
-
-	}
 
 	// Update is called once per frame
 	void Update () {
