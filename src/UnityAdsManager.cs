@@ -29,9 +29,7 @@ public class UnityAdsManager : MonoBehaviour {
 	}
 	// Use this for initialization
 	void Start () {
-		string gameID = null;
-
-		gameID = androidGameID;
+		string gameID = androidGameID;
 
 
 		// With an empty game ID, initialization is skipped entirely.
